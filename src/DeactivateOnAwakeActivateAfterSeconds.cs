@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class DeactivateOnAwakeActivateAfterSeconds : MonoBehaviour 
+{
+	public GameObject objToDeactivate;
+	public float fTimeToActivate;
+	
+	// Use this for initialization
+	void Awake () 
+	{
+		// Hidden as soon as this wakes and shown again after fTimeToActivate seconds.
+		objToDeactivate.SetActive(false);
+		
+		Invoke("ReActivate", fTimeToActivate);
+	}
+	
+	void ReActivate()
+	{
+		objToDeactivate.SetActive(true);		
+	}
+}

@@ -1,0 +1,78 @@
+using UnityEngine;
+
+//This class will set up the explosion animations and count teachers that are killed.
+public class ExplodeBot : MonoBehaviour
+{
+
+	public float										fSpeed = 5;
+	public float[] startX;	
+	public GameObject									explodePref;
+	public Vector2 minmax;
+	public int nCash;
+	Transform player;
+	Collider[] colliders;
+	public GameObject[] spawnOnDeath;
+	bool bDestroyed;
+
+	void OnEnable()
+	{
+		// The player's child colliders are cached here so each collision is matched against all of
+		// them.
+		player = GameObject.FindGameObjectWithTag("Player").transform;
+		colliders = player.GetComponentsInChildren<Collider>();
+	}
+
+	void Update()
+	{
+
+	}
+	
+	void OnDestroy()
+	{
+		// This runs on every destruction, so the player is hurt whether the bot hit the player, a
+		// car or another bot.
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		player.SendMessage("Hurt");
+	}
+	
+	void OnCollisionEnter(Collision col)
+	{
+
+		// Destroy only takes effect at the end of the frame, so further collisions can still
+		// arrive; this flag pays out only once.
+		if (bDestroyed) return;
+		foreach(Collider cols in colliders)
+		{
+			if (cols == col.collider)
+			{
+				GameObject Inst = Instantiate(explodePref, transform.position, transform.rotation) as GameObject;
+				UpdateCash.AddCash(nCash);
+				UpdateCash.SpawnTextToCash(nCash.ToString(), transform.position);
+				for (int i = 0; i < spawnOnDeath.Length; i++)
+				{
+					GameObject go = Instantiate(spawnOnDeath[i], transform.position, transform.rotation)as GameObject;
+				}
+				Destroy(gameObject);
+				bDestroyed = true;
+				Achievments.BlowUpTeacher();
+				return;
+			}
+		}
+		//if we hit a car or another bot, we blow up
+		if (col.collider.transform.root.gameObject.GetComponent<Car>() != null || col.collider.transform.root.gameObject.GetComponent<ExplodeBot>() != null)
+		{
+			// A car or bot hit pays the same cash and spawns the same effects as a player hit.
+			GameObject Inst = Instantiate(explodePref, transform.position, transform.rotation) as GameObject;
+			UpdateCash.SpawnTextToCash(nCash.ToString(), transform.position);
+			UpdateCash.AddCash(nCash);
+			for (int i = 0; i < spawnOnDeath.Length; i++)
+			{
+				GameObject go = Instantiate(spawnOnDeath[i], transform.position, transform.rotation)as GameObject;
+			}
+			Destroy(gameObject);
+			bDestroyed = true;
+			Achievments.BlowUpTeacher();
+		}
+
+	}
+}
