@@ -23,6 +23,7 @@ public class FreeGold : MonoBehaviour
 		// The key is read as the gold amount: "250" gives 250, and non-numeric text falls back to
 		// nDefaultGold.
 		if (!int.TryParse(key, out nCash)) nCash = nDefaultGold;
+		UpdateCash.AddCash(nCash);
 		EtceteraAndroid.showToast("You gained " + nCash + " Gold for viewing this video.", false);
 	}
 	

@@ -20,7 +20,7 @@ public class LoadSkin : MonoBehaviour {
 	void Awake() {
 	}
 	
-	void ApplicationQuit() {
+	void OnApplicationQuit() {
 		//Apply the cached texture
 		foreach(Material mat in charMats) {
 			mat.mainTexture = (Texture)oldTexture;
