@@ -22,7 +22,7 @@ public static class Program
 	public static void Run(string line)
 	{
 		var a = line.Trim().Split(' ');
-		var go = a.Length > 1 ? Host.Find(a[1]) : null;
+		var go = a.Length > 1 ? Host.Find(a[1]).LastOrDefault() : null;
 		switch (a[0])
 		{
 			case "tap": Host.Tap(F(a[1]), F(a[2])); break;
@@ -33,7 +33,7 @@ public static class Program
 			case "alert": EtceteraAndroidManager.AlertButtonClicked(a[1]); break;
 			case "wait": Host.Run(F(a[1])); break;
 			case "status": Status(); break;
-			case "show": Show(go, a[1]); break;
+			case "show": Show(string.Join(" ", a.Skip(1))); break;
 			case "": break;
 			default: Console.WriteLine("Unknown command: " + a[0]); break;
 		}
@@ -46,9 +46,14 @@ public static class Program
 		foreach (var go in Host.Roots()) Console.WriteLine("  " + go.name + " at " + go.transform.position);
 	}
 
-	static void Show(GameObject go, string name)
+	static void Show(string name)
 	{
-		if (!go) { Console.WriteLine("No object " + name); return; }
+		if (Host.Find(name).Length == 0) Console.WriteLine("No object " + name);
+		foreach (var go in Host.Find(name)) Describe(go);
+	}
+
+	static void Describe(GameObject go)
+	{
 		Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position + ": " + string.Join(", ", go.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == go).Select(c => c.GetType().Name)));
 		var label = go.GetComponent<UILabel>();
 		if (label) Console.WriteLine("  text: " + label.text);

@@ -39,8 +39,8 @@ namespace UnityEngine
 			return prefab;
 		}
 
-		// The newest object of that name in the scene, active or not.
-		public static GameObject Find(string name) { return Engine.objects.LastOrDefault(o => !o.asset && o.name == name); }
+		// The objects of that name in the scene, active or not, oldest first.
+		public static GameObject[] Find(string name) { return Engine.objects.Where(o => !o.asset && o.name == name).ToArray(); }
 
 		public static GameObject[] Roots() { return Engine.objects.Where(o => o.live && o.transform.parent == null).ToArray(); }
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics, kept plain: bodies fall and move by their velocity, colliders are
 // world-aligned boxes, a moving body stops where it meets another collider, and OnCollisionEnter goes
-// to both sides when two boxes start to touch.
+// to both sides when two boxes start to touch; a body spawned inside another collider is pushed out.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -108,6 +108,20 @@ namespace UnityEngine
 			return depth > 0.01f || enter > exit || enter > 1 || exit < 0 ? 1 : Math.Max(0, enter);
 		}
 
+		// The shortest move that takes box a out of box b, when they overlap.
+		static Vector3 PushOut(Bounds a, Bounds b)
+		{
+			var push = new float[3];
+			float depth = float.MaxValue;
+			for (int k = 0; k < 3; k++)
+			{
+				float down = a.max[k] - b.min[k], up = b.max[k] - a.min[k];
+				if (down <= 0.01f || up <= 0.01f) return Vector3.zero;
+				if (Math.Min(down, up) < depth) { depth = Math.Min(down, up); push = new float[3]; push[k] = down < up ? -down : up; }
+			}
+			return new Vector3(push[0], push[1], push[2]);
+		}
+
 		static bool Touch(Bounds a, Bounds b)
 		{
 			for (int k = 0; k < 3; k++)
@@ -121,6 +135,12 @@ namespace UnityEngine
 			var colliders = All();
 			foreach (var body in colliders.Select(c => c.rigidbody).Where(r => r && !r.isKinematic).Distinct().ToArray())
 			{
+				foreach (var own in colliders.Where(c => c.rigidbody == body))
+					foreach (var other in colliders.Where(c => c.rigidbody != body))
+					{
+						var push = PushOut(own.bounds, other.bounds);
+						if (push != Vector3.zero) { body.transform.position += push; body.velocity = Vector3.zero; }
+					}
 				if (body.useGravity) body.velocity += gravity * dt;
 				body.velocity *= Math.Max(0, 1 - body.drag * dt);
 				var move = body.velocity * dt;
