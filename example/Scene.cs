@@ -103,7 +103,7 @@ public static class Scene
 		bomb.AddComponent<Explode>();
 		var bot = Weapon("1500Bot", Vector3.one, true);
 		Add<ExplodeBot>(bot, e => { e.nCash = 3; e.explodePref = explosion; e.spawnOnDeath = new[] { bombSound }; });
-		var lightning = Inactive(Solid("2000Lightning", null, Vector3.zero, new Vector3(0.2f, 10, 0.2f), skin));
+		var lightning = Inactive(Solid("2000Lightning", null, new Vector3(0, 0, 500), new Vector3(0.2f, 10, 0.2f), skin));
 		Sound(lightning, "thunder", 1, true);
 		Add<Lightning>(lightning, l => l.spawnOnDeath = new[] { explosion }).nCash = 4;
 		lightning.AddComponent<DestroyAudioEnd>();

@@ -57,11 +57,11 @@ namespace UnityEngine
 			Input.mouse.Enqueue(null);
 		}
 
-		// Drops the scene, prefabs, timers and input, and starts again with the saved data in dataPath.
+		// Unloads the scene as Unity does, drops prefabs, timers and input, and starts again with the
+		// saved data in dataPath.
 		public static void Reset(string dataPath)
 		{
-			foreach (var o in Engine.objects) o.destroyed = true;
-			Engine.objects.Clear();
+			foreach (var o in Engine.objects.ToArray()) Engine.DestroyNow(o);
 			Engine.doomed.Clear();
 			Engine.invokes.Clear();
 			Engine.coroutines.Clear();
