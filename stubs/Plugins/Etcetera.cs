@@ -7,7 +7,7 @@ public static class EtceteraAndroid
 
 	public static void showEmailComposer(string to, string subject, string body, bool isHTML)
 	{
-		Debug.Log("Email composer: to " + to + ", subject " + subject);
+		Debug.Log("Email composer: to " + to + ", subject " + subject + ", body " + body);
 	}
 }
 
