@@ -17,7 +17,7 @@ namespace UnityEngine
 		public bool orthographic;
 		public RenderTexture targetTexture;
 		public static Camera main { get { return allCameras.FirstOrDefault(c => c.tag == "MainCamera"); } }
-		public static Camera[] allCameras { get { return Engine.objects.Where(o => o.live).SelectMany(o => o.comps).OfType<Camera>().Where(c => c.enabled).ToArray(); } }
+		public static Camera[] allCameras { get { return Engine.Live().OfType<Camera>().Where(c => c.enabled).ToArray(); } }
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			float x = (p.x / Screen.width * 2 - 1) * aspect, y = p.y / Screen.height * 2 - 1;

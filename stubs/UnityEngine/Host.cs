@@ -23,7 +23,7 @@ namespace UnityEngine
 			Engine.loading = true;
 			try { build(); }
 			finally { Engine.loading = false; }
-			foreach (var go in Engine.objects.Where(o => o.live && o.transform.parent == null).ToArray()) Engine.Activate(go, true);
+			foreach (var go in Engine.Roots()) Engine.Activate(go, true);
 		}
 
 		// Makes an object and its children a prefab asset, outside the scene, listed under a
@@ -42,7 +42,7 @@ namespace UnityEngine
 		// The objects of that name in the scene, active or not, oldest first.
 		public static GameObject[] Find(string name) { return Engine.objects.Where(o => !o.asset && o.name == name).ToArray(); }
 
-		public static GameObject[] Roots() { return Engine.objects.Where(o => o.live && o.transform.parent == null).ToArray(); }
+		public static GameObject[] Roots() { return Engine.Roots(); }
 
 		public static void Frame() { Engine.Frame(); }
 		public static void Run(float seconds) { for (int i = 0; i < Math.Round(seconds / Time.fixedDeltaTime); i++) Engine.Frame(); }

@@ -62,7 +62,7 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
-		static Collider[] All() { return Engine.objects.Where(o => o.live).SelectMany(o => o.comps).OfType<Collider>().ToArray(); }
+		static Collider[] All() { return Engine.Live().OfType<Collider>().ToArray(); }
 
 		public static bool Raycast(Ray ray) { RaycastHit hit; return Raycast(ray, out hit); }
 		public static bool Raycast(Ray ray, out RaycastHit hit)
@@ -133,12 +133,15 @@ namespace UnityEngine
 		{
 			float dt = Time.deltaTime;
 			var colliders = All();
-			foreach (var body in colliders.Select(c => c.rigidbody).Where(r => r && !r.isKinematic).Distinct().ToArray())
+			var bodies = colliders.Select(c => c.rigidbody).ToArray();
+			foreach (var body in bodies.Where(r => r && !r.isKinematic).Distinct().ToArray())
 			{
-				foreach (var own in colliders.Where(c => c.rigidbody == body))
-					foreach (var other in colliders.Where(c => c.rigidbody != body))
+				var own = colliders.Where((c, i) => bodies[i] == body).ToArray();
+				var others = colliders.Where((c, i) => bodies[i] != body).ToArray();
+				foreach (var mine in own)
+					foreach (var other in others)
 					{
-						var push = PushOut(own.bounds, other.bounds);
+						var push = PushOut(mine.bounds, other.bounds);
 						if (push != Vector3.zero) { body.transform.position += push; body.velocity = Vector3.zero; }
 					}
 				if (body.useGravity) body.velocity += gravity * dt;
@@ -146,9 +149,9 @@ namespace UnityEngine
 				var move = body.velocity * dt;
 				if (move == Vector3.zero) continue;
 				float t = 1;
-				foreach (var own in colliders.Where(c => c.rigidbody == body))
-					foreach (var other in colliders.Where(c => c.rigidbody != body))
-						t = Math.Min(t, Sweep(own.bounds, other.bounds, move));
+				foreach (var mine in own)
+					foreach (var other in others)
+						t = Math.Min(t, Sweep(mine.bounds, other.bounds, move));
 				body.transform.position += move * t;
 				if (t < 1) body.velocity = Vector3.zero;
 			}
@@ -157,7 +160,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < colliders.Length; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					Rigidbody ra = a.rigidbody, rb = b.rigidbody;
+					Rigidbody ra = bodies[i], rb = bodies[j];
 					if (ra == rb || !(ra && !ra.isKinematic || rb && !rb.isKinematic) || !Touch(a.bounds, b.bounds)) continue;
 					var pair = Tuple.Create(a, b);
 					now.Add(pair);

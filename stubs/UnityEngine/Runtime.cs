@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static string dataPath = Path.GetFullPath("Data");
 		public static void Quit()
 		{
-			foreach (var b in Engine.objects.Where(o => o.live).SelectMany(o => o.comps).ToArray()) Engine.Call(b, "OnApplicationQuit", null);
+			foreach (var b in Engine.Live()) Engine.Call(b, "OnApplicationQuit", null);
 			Host.quit = true;
 		}
 	}
