@@ -58,6 +58,6 @@ public static class Program
 		var label = go.GetComponent<UILabel>();
 		if (label) Console.WriteLine("  text: " + label.text);
 		foreach (var r in go.GetComponentsInChildren<Renderer>(true))
-			Console.WriteLine("  " + r.name + " texture: " + string.Join(", ", r.sharedMaterials.Select(m => m.mainTexture == null ? "none" : m.mainTexture.name + " " + m.mainTexture.width + "x" + m.mainTexture.height)));
+			Console.WriteLine("  " + r.name + " texture: " + string.Join(", ", r.sharedMaterials.Select(m => m.mainTexture == null ? "none" : m.mainTexture.name + " " + m.mainTexture.width + "x" + m.mainTexture.height)) + (r.GetComponent<MeshFilter>() ? "" : ", no mesh"));
 	}
 }

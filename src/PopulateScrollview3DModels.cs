@@ -184,12 +184,12 @@ public class PopulateScrollview3DModels : MonoBehaviour {
 			}
 			#endregion
 			
-			// Strips everything except transforms and renderers so no game script runs inside the
-			// shop.
+			// Strips everything except transforms, mesh filters and renderers so no game script runs
+			// inside the shop.
 			Component[] components = goChild.GetComponentsInChildren<Component>(true);
 			foreach(Component comp in components) {
 				if(comp.GetType() != typeof(Transform) && comp.GetType() != typeof(MeshRenderer) &&
-					comp.GetType() != typeof(SkinnedMeshRenderer) && comp.GetType() != typeof(Material) && 
+					comp.GetType() != typeof(SkinnedMeshRenderer) && comp.GetType() != typeof(MeshFilter) && comp.GetType() != typeof(Material) && 
 					comp.GetType() != typeof(Renderer)) {
 					
 					DestroyImmediate(comp);

@@ -74,7 +74,7 @@ public class PopulateSkinBar : MonoBehaviour {
 			Component[] components = prefObj.GetComponentsInChildren<Component>(true);
 			foreach(Component comp in components) {
 				if(comp.GetType() != typeof(Transform) && comp.GetType() != typeof(MeshRenderer) &&
-					comp.GetType() != typeof(SkinnedMeshRenderer) && comp.GetType() != typeof(Material) && 
+					comp.GetType() != typeof(SkinnedMeshRenderer) && comp.GetType() != typeof(MeshFilter) && comp.GetType() != typeof(Material) && 
 					comp.GetType() != typeof(Renderer)) {
 					
 					DestroyImmediate(comp);
@@ -89,7 +89,7 @@ public class PopulateSkinBar : MonoBehaviour {
 			Transform[] r = prefObj.GetComponentsInChildren<Transform>(true);
 			foreach(Transform rig in r) {
 				rig.gameObject.layer = this.gameObject.layer;
-				rig.gameObject.tag = null;
+				rig.gameObject.tag = "Untagged";
 			}
 			
 			table.repositionNow = true;

@@ -44,6 +44,7 @@ public class JobTests : GameTest
 		Assert.Equal(new[] { "500", "1000Bomb", "1500Bot", "2000Lightning", "2500Car" }, items.Select(i => i.name));
 		Assert.Equal(new[] { "$500", "$1000", "$1500", "$2000", "$2500" }, items.Select(i => i.priceLabel.text));
 		Assert.All(items, i => Assert.Equal(i.transform, i.priceLabel.transform.parent));
+		Assert.All(items.SelectMany(i => i.GetComponentsInChildren<MeshRenderer>()), r => Assert.NotNull(r.GetComponent<MeshFilter>()));
 		Assert.Equal("500", SceneManager.objectToSpawn.name);
 		Assert.Equal(1, CryptoPlayerPrefs.GetInt("500"));
 	}
@@ -163,6 +164,7 @@ public class JobTests : GameTest
 		var old = Player;
 		var button = Find("250Ninja").GetComponent<ClickedSkin>();
 		Assert.Equal("$250", button.priceLabel.text);
+		Assert.All(button.GetComponentsInChildren<MeshRenderer>(), r => Assert.NotNull(r.GetComponent<MeshFilter>()));
 		int cash = Cash, hits = Hits;
 		Run("click 250Ninja", "wait 0.3");
 		Assert.Equal(cash - 250, Cash);
