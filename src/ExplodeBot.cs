@@ -13,6 +13,7 @@ public class ExplodeBot : MonoBehaviour
 	Collider[] colliders;
 	public GameObject[] spawnOnDeath;
 	bool bDestroyed;
+	bool bHitPlayer;
 
 	void OnEnable()
 	{
@@ -29,8 +30,8 @@ public class ExplodeBot : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		// This runs on every destruction, so the player is hurt whether the bot hit the player, a
-		// car or another bot.
+		// Only a bot that blew up on the player hurts it; cars, other bots and unloading do not.
+		if (!bHitPlayer) return;
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		player.SendMessage("Hurt");
 	}
@@ -54,6 +55,7 @@ public class ExplodeBot : MonoBehaviour
 				}
 				Destroy(gameObject);
 				bDestroyed = true;
+				bHitPlayer = true;
 				Achievments.BlowUpTeacher();
 				return;
 			}

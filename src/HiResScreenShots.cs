@@ -114,10 +114,12 @@ new Vector2(1242, 2208),
 			string filename = ScreenShotName(dest.width, dest.height);
 
 			System.IO.File.WriteAllBytes(filename, bytes);
+			Destroy(screenShot);
 
 			RenderTexture.active = oldActive;
 
 			rt.DiscardContents();
+			RenderTexture.ReleaseTemporary(rt);
 		}
 		for(int i=0;i<_cams.Count;++i)
 		{

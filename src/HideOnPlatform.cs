@@ -8,10 +8,11 @@ public class HideOnPlatform : MonoBehaviour {
 	public bool bAmazon;
 	
 	/// <summary>
-	/// Only the Android flag is checked. The other platform flags have no effect here.
+	/// Only the Android flag is checked, and only when running on Android. The other platform
+	/// flags have no effect here.
 	/// </summary>
 	void Start () {
-		if(bAndroid)
+		if(bAndroid && Application.platform == RuntimePlatform.Android)
 			this.gameObject.SetActive(false);
 	}
 }

@@ -89,6 +89,7 @@ namespace UnityEngine
 	{
 		public static RenderTexture active;
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture { width = width, height = height }; }
+		public static void ReleaseTemporary(RenderTexture temp) { }
 		public void DiscardContents() { }
 	}
 

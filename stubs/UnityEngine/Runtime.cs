@@ -28,9 +28,13 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
 	}
 
+	public enum RuntimePlatform { Android }
+
 	public static class Application
 	{
 		public static string dataPath = Path.GetFullPath("Data");
+		// The game runs as on the Android phone that it was built for.
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static void Quit()
 		{
 			foreach (var b in Engine.Live()) Engine.Call(b, "OnApplicationQuit", null);
