@@ -48,8 +48,9 @@ public static class Program
 
 	static void Show(string name)
 	{
-		if (Host.Find(name).Length == 0) Console.WriteLine("No object " + name);
-		foreach (var go in Host.Find(name)) Describe(go);
+		var found = Host.Find(name);
+		if (found.Length == 0) Console.WriteLine("No object " + name);
+		foreach (var go in found) Describe(go);
 	}
 
 	static void Describe(GameObject go)
