@@ -34,7 +34,7 @@ public class ClickedSkin : MonoBehaviour
 		// fails and the price is 0.
 		foreach(char c in gameObject.name)
 		{
-			if (c >= 48 && c <= 57)
+			if (c >= '0' && c <= '9')
 			{
 				str += c;
 			}
@@ -75,23 +75,23 @@ public class ClickedSkin : MonoBehaviour
 			Destroy(go);
 		}
 	
-		GameObject go3 = (GameObject)Instantiate(characterToSpawn);
+		GameObject newCharacter = (GameObject)Instantiate(characterToSpawn);
 		
 		// Records the spawned transform before reparenting.
-		resetScript.copyPos = go3.transform.position;
-		resetScript.copyRot = go3.transform.rotation;
-		resetScript.copyScale = go3.transform.localScale;
+		resetScript.copyPos = newCharacter.transform.position;
+		resetScript.copyRot = newCharacter.transform.rotation;
+		resetScript.copyScale = newCharacter.transform.localScale;
 		
-		go3.transform.parent = tr;
+		newCharacter.transform.parent = tr;
 		
 		if(string.IsNullOrEmpty(functionToCall) == false)
 		{
-			delayedFunctionCallObj = go3;
+			delayedFunctionCallObj = newCharacter;
 			// functionToCall reaches the new character 0.2 s later.
 			Invoke("DelayedFunctionCall", 0.2f);
 		}
 		
-		go3.SetActive(true);
+		newCharacter.SetActive(true);
 	}
 	
 	void DelayedFunctionCall()

@@ -116,21 +116,21 @@ public class PopulateScrollview3DModels : MonoBehaviour {
 			goChild.SetActive(true);
 			
 			#region Disable components
-			WeaponLaunch objScript1 = goChild.GetComponent<WeaponLaunch>();
-			WeaponExplode objScript2 = goChild.GetComponent<WeaponExplode>();
-			Car objScript3 = goChild.GetComponent<Car>();
-			Lightning objScript4 = goChild.GetComponent<Lightning>();
-			ExplodeBot objScript5 = goChild.GetComponent<ExplodeBot>();
-			if(objScript1 != null)
-				objScript1.enabled = false;
-			if(objScript2 != null)
-				objScript2.enabled = false;
-			if(objScript3 != null)
-				objScript3.enabled = false;
-			if(objScript4 != null)
-				objScript4.enabled = false;
-			if(objScript5 != null)
-				objScript5.enabled = false;
+			WeaponLaunch weaponLaunch = goChild.GetComponent<WeaponLaunch>();
+			WeaponExplode weaponExplode = goChild.GetComponent<WeaponExplode>();
+			Car car = goChild.GetComponent<Car>();
+			Lightning lightning = goChild.GetComponent<Lightning>();
+			ExplodeBot explodeBot = goChild.GetComponent<ExplodeBot>();
+			if(weaponLaunch != null)
+				weaponLaunch.enabled = false;
+			if(weaponExplode != null)
+				weaponExplode.enabled = false;
+			if(car != null)
+				car.enabled = false;
+			if(lightning != null)
+				lightning.enabled = false;
+			if(explodeBot != null)
+				explodeBot.enabled = false;
 			#endregion
 			
 			// The clone and all its children are moved onto the template's layer so the GUI camera
@@ -171,8 +171,8 @@ public class PopulateScrollview3DModels : MonoBehaviour {
 				go.name = go.name.Substring(0, go.name.Length-7);
 			
 			#region /*Scale up so it is easier to click*/
-			if(objScript1 != null) {
-				switch(objScript1.scaleType) {
+			if(weaponLaunch != null) {
+				switch(weaponLaunch.scaleType) {
 					case (WeaponLaunch.eScale.LARGE):
 					case (WeaponLaunch.eScale.MEDIUM):
 						break;

@@ -38,18 +38,18 @@ public class SceneManager : MonoBehaviour {
 			if(t.phase == TouchPhase.Ended) {
 				//Raycast
 				Ray ray = camera.ScreenPointToRay(t.position);
-				Ray ray2 = guiCamera.ScreenPointToRay(t.position);
+				Ray guiRay = guiCamera.ScreenPointToRay(t.position);
 				RaycastHit hit = new RaycastHit();
 				if(Physics.Raycast(ray, out hit)) {
 					// A tap counts as a scene click only when it hits the world and the GUI camera
 					// ray hits nothing, so taps on menus are ignored.
-					if(!Physics.Raycast(ray2)) {
+					if(!Physics.Raycast(guiRay)) {
 						ClickedInScene(hit.point);
 					
 						//Open menu
-						foreach(TweenPosition t2 in guiTween) {
-							t2.enabled = true;
-							t2.Play(true);
+						foreach(TweenPosition tween in guiTween) {
+							tween.enabled = true;
+							tween.Play(true);
 						}
 					}
 				}
