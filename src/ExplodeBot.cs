@@ -46,12 +46,12 @@ public class ExplodeBot : MonoBehaviour
 		{
 			if (cols == col.collider)
 			{
-				GameObject Inst = Instantiate(explodePref, transform.position, transform.rotation) as GameObject;
+				Instantiate(explodePref, transform.position, transform.rotation);
 				UpdateCash.AddCash(nCash);
 				UpdateCash.SpawnTextToCash(nCash.ToString(), transform.position);
 				for (int i = 0; i < spawnOnDeath.Length; i++)
 				{
-					GameObject go = Instantiate(spawnOnDeath[i], transform.position, transform.rotation)as GameObject;
+					Instantiate(spawnOnDeath[i], transform.position, transform.rotation);
 				}
 				Destroy(gameObject);
 				bDestroyed = true;
@@ -64,12 +64,12 @@ public class ExplodeBot : MonoBehaviour
 		if (col.collider.transform.root.gameObject.GetComponent<Car>() != null || col.collider.transform.root.gameObject.GetComponent<ExplodeBot>() != null)
 		{
 			// A car or bot hit pays the same cash and spawns the same effects as a player hit.
-			GameObject Inst = Instantiate(explodePref, transform.position, transform.rotation) as GameObject;
+			Instantiate(explodePref, transform.position, transform.rotation);
 			UpdateCash.SpawnTextToCash(nCash.ToString(), transform.position);
 			UpdateCash.AddCash(nCash);
 			for (int i = 0; i < spawnOnDeath.Length; i++)
 			{
-				GameObject go = Instantiate(spawnOnDeath[i], transform.position, transform.rotation)as GameObject;
+				Instantiate(spawnOnDeath[i], transform.position, transform.rotation);
 			}
 			Destroy(gameObject);
 			bDestroyed = true;

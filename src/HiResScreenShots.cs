@@ -24,7 +24,7 @@ new Vector2(1242, 2208),
 
 	public static  string ScreenShotName(int width, int height)
 	{
-		string strPath = "" + Application.dataPath + "/screenshots";
+		string strPath = Application.dataPath + "/screenshots";
 		System.IO.Directory.CreateDirectory(strPath);
 		// Names carry the time to the second, so equal sizes shot within one second overwrite each
 		// other.

@@ -16,7 +16,7 @@ public class Lightning : MonoBehaviour
 		UpdateCash.SpawnTextToCash(nCash.ToString(), transform.position);
 		for (int i = 0; i < spawnOnDeath.Length; i++)
 		{
-			GameObject go = Instantiate(spawnOnDeath[i], transform.position, transform.rotation)as GameObject;//Lightning blast animation and sound
+			Instantiate(spawnOnDeath[i], transform.position, transform.rotation);//Lightning blast animation and sound
 		}
 		player.SendMessage("Hurt");
 		Achievments.ElectrocuteTheTeacher();

@@ -23,7 +23,7 @@ public class LoadSkin : MonoBehaviour {
 	void OnApplicationQuit() {
 		//Apply the cached texture
 		foreach(Material mat in charMats) {
-			mat.mainTexture = (Texture)oldTexture;
+			mat.mainTexture = oldTexture;
 		}
 	}
 	
@@ -114,7 +114,7 @@ public class LoadSkin : MonoBehaviour {
 		
 		if(string.IsNullOrEmpty(url.error) && url.texture != null) {
 			foreach(Material mat in charMats) {
-				mat.mainTexture = (Texture)url.texture;
+				mat.mainTexture = url.texture;
 				// Point filtering keeps the low-resolution block skin pixels sharp.
 				mat.mainTexture.filterMode = FilterMode.Point;
 			}

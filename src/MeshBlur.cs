@@ -71,8 +71,7 @@ public class MeshBlur
 								// add z coord from the vert inside the filter range
 								int index = (newY + y) * width + (newX + x);
 								// verts must hold at least width * height entries.
-								Vector3 tempVec = verts[index];
-								newZ += myFilter[filterX, filterY] * tempVec.z;
+								newZ += myFilter[filterX, filterY] * verts[index].z;
 								
 								// update weight							
 								numValid += myFilter[filterX, filterY];
